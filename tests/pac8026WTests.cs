@@ -4,6 +4,7 @@ using Xunit;
 
 namespace tests
 {
+    [Collection("native")]
     public class pac8026WTests
     {
         [Fact]
