@@ -5,6 +5,7 @@
 #include <string.h>
 
 #define SLOTS 8
+#define DIO_CHANNELS 16
 #define AO_CHANNELS 2
 #define AI_CHANNELS 16
 #define GAINS 5
@@ -54,7 +55,7 @@ void pac_i8026W_WriteDO(int slot, short doVal) { if (valid(slot, 0, 1, 0)) mod[s
 
 void pac_i8026W_WriteDOBit(int slot, int chIndex, short bitVal)
 {
-    if (!valid(slot, chIndex, 16, 0)) return;
+    if (!valid(slot, chIndex, DIO_CHANNELS, 0)) return;
     if (bitVal) mod[slot].dout |= 1 << chIndex;
     else mod[slot].dout &= ~(1 << chIndex);
 }
@@ -65,7 +66,7 @@ short pac_i8026W_ReadDIO(int slot, short *diVal, short *doVal, unsigned char *di
     if (!valid(slot, 0, 1, 0)) return ERR_RANGE;
     *diVal = mod[slot].di;
     *doVal = mod[slot].dout;
-    for (ch = 0; ch < 16; ch++) {
+    for (ch = 0; ch < DIO_CHANNELS; ch++) {
         diBitArr[ch] = (mod[slot].di >> ch) & 1;
         doBitArr[ch] = (mod[slot].dout >> ch) & 1;
     }
