@@ -13,8 +13,8 @@ namespace example
 
         static int Main()
         {
-            Console.WriteLine("pac_i8026W {0:X4} {1}, firmware {2:X4}", pac8026W.LibVersion(), pac8026W.LibDate().TrimEnd('\0'), pac8026W.FirmwareVersion(slot8026W));
-            Console.WriteLine("pac_i8048W {0:X4} {1}", pac8048W.LibVersion(), pac8048W.LibDate().TrimEnd('\0'));
+            Console.WriteLine("pac_i8026W {0:X4} {1}, firmware {2:X4}", pac8026W.LibVersion(), pac8026W.LibDate(), pac8026W.FirmwareVersion(slot8026W));
+            Console.WriteLine("pac_i8048W {0:X4} {1}", pac8048W.LibVersion(), pac8048W.LibDate());
 
             short err = pac8026W.Init(slot8026W);
             if (err != 0)

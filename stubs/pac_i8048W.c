@@ -24,7 +24,7 @@ short pac_i8048W_GetLibVersion(void) { return 0x0100; }
 
 void pac_i8048W_GetLibDate(unsigned char *libDate) { strcpy((char *)libDate, __DATE__); }
 
-int pac_i8048W_Init(int slot)
+short pac_i8048W_Init(int slot)
 {
     if (!valid(slot, 0)) return -1;
     memset(&mod[slot], 0, sizeof mod[slot]);
@@ -49,18 +49,18 @@ static unsigned int clearCount(unsigned int *count)
     return c;
 }
 
-int pac_i8048W_Read_RisingEvent(int slot, int ch) { return valid(slot, ch) ? readEvent(&mod[slot].risingEvent[ch]) : 0; }
-int pac_i8048W_Read_FallingEvent(int slot, int ch) { return valid(slot, ch) ? readEvent(&mod[slot].fallingEvent[ch]) : 0; }
+unsigned short pac_i8048W_Read_RisingEvent(int slot, int ch) { return valid(slot, ch) ? readEvent(&mod[slot].risingEvent[ch]) : 0; }
+unsigned short pac_i8048W_Read_FallingEvent(int slot, int ch) { return valid(slot, ch) ? readEvent(&mod[slot].fallingEvent[ch]) : 0; }
 unsigned int pac_i8048W_Read_RisingEventCount(int slot, int ch) { return valid(slot, ch) ? mod[slot].risingCount[ch] : 0; }
 unsigned int pac_i8048W_Read_FallingEventCount(int slot, int ch) { return valid(slot, ch) ? mod[slot].fallingCount[ch] : 0; }
 unsigned int pac_i8048W_Clear_RisingEventCount(int slot, int ch) { return valid(slot, ch) ? clearCount(&mod[slot].risingCount[ch]) : 0; }
 unsigned int pac_i8048W_Clear_FallingEventCount(int slot, int ch) { return valid(slot, ch) ? clearCount(&mod[slot].fallingCount[ch]) : 0; }
 void pac_i8048W_Set_RisingReg(int slot, int ch, int enable) { if (valid(slot, ch)) mod[slot].risingReg[ch] = enable != 0; }
 void pac_i8048W_Set_FallingReg(int slot, int ch, int enable) { if (valid(slot, ch)) mod[slot].fallingReg[ch] = enable != 0; }
-int pac_i8048W_Read_RisingReg(int slot, int ch) { return valid(slot, ch) ? mod[slot].risingReg[ch] : 0; }
-int pac_i8048W_Read_FallingReg(int slot, int ch) { return valid(slot, ch) ? mod[slot].fallingReg[ch] : 0; }
-int pac_i8048W_DI_ALL(int slot) { return valid(slot, 0) ? mod[slot].di : 0; }
-int pac_i8048W_DI_Ch(int slot, int ch) { return valid(slot, ch) ? (mod[slot].di >> ch) & 1 : 0; }
+unsigned short pac_i8048W_Read_RisingReg(int slot, int ch) { return valid(slot, ch) ? mod[slot].risingReg[ch] : 0; }
+unsigned short pac_i8048W_Read_FallingReg(int slot, int ch) { return valid(slot, ch) ? mod[slot].fallingReg[ch] : 0; }
+unsigned short pac_i8048W_DI_ALL(int slot) { return valid(slot, 0) ? mod[slot].di : 0; }
+unsigned short pac_i8048W_DI_Ch(int slot, int ch) { return valid(slot, ch) ? (mod[slot].di >> ch) & 1 : 0; }
 
 void pac_i8048W_Sim_SetDI(int slot, int value)
 {

@@ -29,7 +29,7 @@ namespace tests
         {
             Assert.Equal(0, pac8026W.Init(slot));
             Assert.True(pac8026W.LibVersion() > 0);
-            Assert.Equal(StubBuild.Date("libpac_i8026W.dll.so"), pac8026W.LibDate().TrimEnd('\0'));
+            Assert.Equal(StubBuild.Date("libpac_i8026W.dll.so"), pac8026W.LibDate());
             Assert.True(pac8026W.FirmwareVersion(slot) > 0);
         }
 

@@ -21,7 +21,7 @@ namespace tests
         {
             Assert.Equal(0, pac8048W.Init(slot));
             Assert.True(pac8048W.LibVersion() > 0);
-            Assert.Equal(StubBuild.Date("libpac_i8048W.dll.so"), pac8048W.LibDate().TrimEnd('\0'));
+            Assert.Equal(StubBuild.Date("libpac_i8048W.dll.so"), pac8048W.LibDate());
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace pac_i8048WNet
                 //short _stdcall pac_i8048W_Init(short Slot);
 
                 [DllImport("pac_i8048W.dll")]
-                public static extern System.Int32 pac_i8048W_Init(System.Int32 slot);
+                public static extern System.Int16 pac_i8048W_Init(System.Int32 slot);
 
                 //	' Unfreeze interrupt
                 //void _stdcall pac_i8048W_UnFreezeINT( short Slot, short Channel);
@@ -45,12 +45,12 @@ namespace pac_i8048WNet
                 //	' Read Rising Event
                 //unsigned short _stdcall pac_i8048W_Read_RisingEvent( short Slot, short Channel);
                 [DllImport("pac_i8048W.dll")]
-                public static extern System.Int32 pac_i8048W_Read_RisingEvent(int Slot, int Channel);
+                public static extern System.UInt16 pac_i8048W_Read_RisingEvent(int Slot, int Channel);
 
                 //	' Read Falling Event
                 //unsigned short _stdcall pac_i8048W_Read_FallingEvent( short Slot, short Channel);
                 [DllImport("pac_i8048W.dll")]
-                public static extern System.Int32 pac_i8048W_Read_FallingEvent(int Slot, int Channel);
+                public static extern System.UInt16 pac_i8048W_Read_FallingEvent(int Slot, int Channel);
 
                 //	' Read Rising Counter
                 //unsigned long _stdcall pac_i8048W_Read_RisingEventCount( short Slot, short Channel);
@@ -85,22 +85,22 @@ namespace pac_i8048WNet
                 //	' Read Rising Event enable status
                 //unsigned short _stdcall pac_i8048W_Read_RisingReg( short Slot, short Channel);
                 [DllImport("pac_i8048W.dll")]
-                public static extern System.Int32 pac_i8048W_Read_RisingReg(int Slot, int Channel);
+                public static extern System.UInt16 pac_i8048W_Read_RisingReg(int Slot, int Channel);
 
                 //	' Read Falling Event enable status
                 //unsigned short _stdcall pac_i8048W_Read_FallingReg( short Slot, short Channel);
                 [DllImport("pac_i8048W.dll")]
-                public static extern System.Int32 pac_i8048W_Read_FallingReg(int Slot, int Channel);
+                public static extern System.UInt16 pac_i8048W_Read_FallingReg(int Slot, int Channel);
 
                 //	' Read All Status
                 //unsigned short _stdcall pac_i8048W_DI_ALL( short Slot);
                 [DllImport("pac_i8048W.dll")]
-                public static extern System.Int32 pac_i8048W_DI_ALL(int Slot);
+                public static extern System.UInt16 pac_i8048W_DI_ALL(int Slot);
 
                 //	' Read Specific Channel Status
                 //unsigned short _stdcall pac_i8048W_DI_Ch( short Slot,short Channel);
                 [DllImport("pac_i8048W.dll")]
-                public static extern System.Int32 pac_i8048W_DI_Ch(int Slot, int Channel);
+                public static extern System.UInt16 pac_i8048W_DI_Ch(int Slot, int Channel);
             }
    	        //' get library version
 	        //unsigned short _stdcall pac_i8048W_GetLibVersion(void);
@@ -114,7 +114,7 @@ namespace pac_i8048WNet
 	        {
 		        byte[] LibDate = new byte[32];
                 LANNOTRA.pac_i8048W_GetLibDate(LibDate);
-                return Encoding.ASCII.GetString(LibDate, 0, LibDate.Length);
+                return Encoding.ASCII.GetString(LibDate, 0, LibDate.Length).TrimEnd('\0');
 	        }
 	        //' pac_i8048W initial
 	        //short _stdcall pac_i8048W_Init(short Slot);

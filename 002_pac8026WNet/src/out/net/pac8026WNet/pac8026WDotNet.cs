@@ -87,7 +87,7 @@ namespace pac8026WNet
 
             LANNOTRA.pac_i8026W_GetLibDate(byteStr);
 
-            return AscArr2Str(byteStr);
+            return AscArr2Str(byteStr).TrimEnd('\0');
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace pac8026WNet
         /// <returns>Encoded unicode string</returns>
         private static string AscArr2Str(byte[] b)
         {
-            return Encoding.Unicode.GetString(Encoding.Convert(Encoding.ASCII, Encoding.Unicode, b), 0, b.Length);
+            return Encoding.Unicode.GetString(Encoding.Convert(Encoding.ASCII, Encoding.Unicode, b));
         }
 
         public static string Arr2Str(byte[] buffer)
