@@ -7,7 +7,7 @@ namespace pac8026WNet
     public class pac8026W
     {
         #region Imported procedures from DLL
-        class LANNOTRA
+        class NativeMethods
         {
             [DllImport("pac_i8026W.dll")]
             public static extern short pac_i8026W_GetLibVersion();
@@ -64,7 +64,7 @@ namespace pac8026WNet
         /// <returns>DLL version number</returns>
         public static short LibVersion()
         {   
-            return LANNOTRA.pac_i8026W_GetLibVersion();
+            return NativeMethods.pac_i8026W_GetLibVersion();
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace pac8026WNet
         /// <returns>pac_i8026W firmware version</returns>
         public static short FirmwareVersion(int slot)
         {   
-            return LANNOTRA.pac_i8026W_GetFirmwareVer(slot);
+            return NativeMethods.pac_i8026W_GetFirmwareVer(slot);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace pac8026WNet
         {   
             byte[] byteStr = new byte[32];
 
-            LANNOTRA.pac_i8026W_GetLibDate(byteStr);
+            NativeMethods.pac_i8026W_GetLibDate(byteStr);
 
             return AscArr2Str(byteStr).TrimEnd('\0');
         }
@@ -97,7 +97,7 @@ namespace pac8026WNet
         /// <returns>Return DLL error code.</returns>
         public static short Init(int slot)
         {   
-            return LANNOTRA.pac_i8026W_Init(slot);
+            return NativeMethods.pac_i8026W_Init(slot);
         }
         #endregion
         #region Transform string or array procedure
@@ -129,7 +129,7 @@ namespace pac8026WNet
         /// Bit value [ 1 - High, 0 - Low]</param>
         public static void WriteDO(int slot, short doVal)
         {   
-            LANNOTRA.pac_i8026W_WriteDO(slot, doVal);
+            NativeMethods.pac_i8026W_WriteDO(slot, doVal);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace pac8026WNet
         /// <param name="bitVal">Bit value [ 1 - High, 0 - Low]</param>
         public static void WriteDOBit(int slot, int chIndex, short bitVal)
         {   
-            LANNOTRA.pac_i8026W_WriteDOBit(slot, chIndex, bitVal);
+            NativeMethods.pac_i8026W_WriteDOBit(slot, chIndex, bitVal);
         }
 
 
@@ -161,7 +161,7 @@ namespace pac8026WNet
         /// <returns>DLL return code</returns>
         public static short ReadDIO(int slot, ref short diVal, ref short doVal, byte[] diBitArr, byte[] doBitArr)
         {   
-            return LANNOTRA.pac_i8026W_ReadDIO(slot, ref diVal,  ref doVal, diBitArr, doBitArr);
+            return NativeMethods.pac_i8026W_ReadDIO(slot, ref diVal,  ref doVal, diBitArr, doBitArr);
         }
         #endregion
 
@@ -175,7 +175,7 @@ namespace pac8026WNet
         /// <returns>DLL return code</returns>
         public static short WriteAO(int slot, int chIndex, short gain, float aoData)
         {   
-            return LANNOTRA.pac_i8026W_WriteAO(slot, chIndex, gain, aoData);
+            return NativeMethods.pac_i8026W_WriteAO(slot, chIndex, gain, aoData);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace pac8026WNet
         /// <returns>DLL return code</returns>
         public static short WriteAOHex(int slot, int chIndex, short gain, short hexData)
         {   
-            return LANNOTRA.pac_i8026W_WriteAOHex(slot, chIndex, gain, hexData);
+            return NativeMethods.pac_i8026W_WriteAOHex(slot, chIndex, gain, hexData);
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace pac8026WNet
         /// <returns>DLL return code</returns>
         public static short AOReadback(int slot, int chIndex, ref float fVal)
         {   
-            return LANNOTRA.pac_i8026W_ReadbackAO(slot, chIndex, ref fVal);
+            return NativeMethods.pac_i8026W_ReadbackAO(slot, chIndex, ref fVal);
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace pac8026WNet
         /// <returns>DLL return code</returns>
         public static short AOHexReadback(int slot, int chIndex, ref short hVal)
         {   
-            return LANNOTRA.pac_i8026W_ReadbackAOHex(slot, chIndex, ref hVal);
+            return NativeMethods.pac_i8026W_ReadbackAOHex(slot, chIndex, ref hVal);
         }
 
         /// <summary>
@@ -225,12 +225,12 @@ namespace pac8026WNet
         /// <param name="offsetValue">Offset value</param>
         public static void ReadAO_GainOffset(int slot, int chIndex, short gain, ref ushort gainValue, ref short offsetValue)
         {   
-            LANNOTRA.pac_i8026W_ReadAO_GainOffset(slot, chIndex, gain, ref gainValue, ref offsetValue);
+            NativeMethods.pac_i8026W_ReadAO_GainOffset(slot, chIndex, gain, ref gainValue, ref offsetValue);
         }
 
         public static short ReadAIRefGainEEP(int slot, int ch, short gain, ref ushort gainValue)
         {
-            return LANNOTRA.pac_i8026W_ReadAIRefGainEEP(slot, ch, gain, ref gainValue);
+            return NativeMethods.pac_i8026W_ReadAIRefGainEEP(slot, ch, gain, ref gainValue);
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace pac8026WNet
         /// <param name="hVal">Analog input hex output</param>
         public static short ReadAIHex(int slot, int chIndex, short gain, ref short hVal)
         {   
-            return LANNOTRA.pac_i8026W_ReadAIHex(slot, chIndex, gain, ref hVal);
+            return NativeMethods.pac_i8026W_ReadAIHex(slot, chIndex, gain, ref hVal);
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace pac8026WNet
         /// <param name="fVal">Analog input float output</param>
         public static short ReadAI(int slot, int chIndex, short gain, ref float fVal)
         {   
-            return LANNOTRA.pac_i8026W_ReadAI(slot, chIndex, gain, ref fVal);
+            return NativeMethods.pac_i8026W_ReadAI(slot, chIndex, gain, ref fVal);
         }
 
     }
